@@ -11,11 +11,6 @@ public partial class SystemInfoViewModel : ReactiveObject
     [Reactive] private string? _imageRoot;
     [Reactive] private SaveImageType _saveImageType = SaveImageType.Defects;
     [Reactive] private int _workstationCount = 4;
-
-    /// <summary>
-    /// MinDefectSize is neither loaded nor written back by this class, so it always keeps its 30.0
-    /// default.
-    /// </summary>
     [Reactive] private double _minDefectSize = 30.0;
 
     public SystemInfoViewModel()
@@ -41,7 +36,8 @@ public partial class SystemInfoViewModel : ReactiveObject
         {
             SaveImageType = SaveImageType ?? Torbelio.Baselib.Enums.Common.SaveImageType.Defects,
             ImageRoot = ImageRoot ?? string.Empty,
-            WorkstationCount = WorkstationCount
+            WorkstationCount = WorkstationCount,
+            MinDefectSize = MinDefectSize
         };
     }
 
@@ -50,5 +46,6 @@ public partial class SystemInfoViewModel : ReactiveObject
         SaveImageType = systemInfo.SaveImageType;
         ImageRoot = systemInfo.ImageRoot;
         WorkstationCount = systemInfo.WorkstationCount;
+        MinDefectSize = systemInfo.MinDefectSize;
     }
 }

@@ -52,12 +52,12 @@ public partial class RecipeViewModel : ReactiveObject
         // once the subscriptions are created.
         LoadFromRecipe(_recipe, trayTemplates, trayTemplateViewModelFactory, opticalDetectWindowFactory);
 
-        InitializeCommands();
+        InitializeCommands(trayTemplates, trayTemplateViewModelFactory, opticalDetectWindowFactory);
         InitializeSubscriptions();
     }
     
-    [Reactive] public CameraRecipeViewModel CameraRecipeViewModel { get; set; }
-    [Reactive] public LightRecipeViewModel LightRecipeViewModel { get; set; }
+    [Reactive] public partial CameraRecipeViewModel CameraRecipeViewModel { get; set; }
+    [Reactive] public partial LightRecipeViewModel LightRecipeViewModel { get; set; }
 
     private ObservableAsPropertyHelper<string> TrayTemplateNameHelper { get; set; }
 
@@ -115,9 +115,24 @@ public partial class RecipeViewModel : ReactiveObject
         }
     }
 
-    private void InitializeCommands()
+    private void InitializeCommands(IReadOnlyList<TrayTemplate> trayTemplates,
+        TrayTemplateViewModelFactory trayTemplateViewModelFactory, IOpticalDetectWindowFactory opticalDetectWindowFactory)
     {
-        
+        // Abandon goes back to this copy: the recipe as given to the constructor, then as last saved.
+        var saved = _recipe.Clone();
+        var canRun = this.WhenAnyValue(x => x.IsEditing);
+        SaveRecipeCommand = ReactiveCommand.Create(() =>
+        {
+            SyncToRecipe();
+            saved = _recipe.Clone();
+            RecipeOperation = DocumentOperation.None;
+        }, canRun);
+        AbandonRecipeCommand = ReactiveCommand.Create(() =>
+        {
+            RecipeOperation = DocumentOperation.None;
+            _recipe = saved.Clone();
+            LoadFromRecipe(_recipe, trayTemplates, trayTemplateViewModelFactory, opticalDetectWindowFactory);
+        }, canRun);
     }
     
     private void InitializeSubscriptions()
