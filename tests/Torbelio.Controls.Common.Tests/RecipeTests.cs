@@ -81,6 +81,10 @@ public class RecipeTests
             (restored.Name, restored.TrayTemplateId, vm.TrayTemplateName, restored.CameraRecipes[0].ExposureTime,
                 restored.LightRecipes[0].Brightness));
         Assert.Equal(DocumentOperation.None, vm.RecipeOperation);
+
+        vm.LoadFromRecipe(new Recipe { Name = "Other", TrayTemplateId = 2 }, [], new TrayTemplateViewModelFactory(),
+            new OpticalDetectWindowFactory(_optics, () => new OpticalDetectWindow()));
+        Assert.Equal(("Other", "T2"), (vm.InfoViewModel.Name, vm.TrayTemplateName));
     }
 
     [AvaloniaFact]

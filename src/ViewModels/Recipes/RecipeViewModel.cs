@@ -197,7 +197,7 @@ public partial class RecipeViewModel : ReactiveObject
         IOpticalDetectWindowFactory opticalDetectWindowFactory)
     {
         // 1. 基本欄位
-        _infoViewModel.LoadFromRecipe(_recipe);
+        _infoViewModel.LoadFromRecipe(recipe);
 
         // 2. 建立所有 TrayTemplateViewModel
         foreach (var template in trayTemplates)
