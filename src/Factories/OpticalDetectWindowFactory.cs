@@ -39,7 +39,6 @@ public class OpticalDetectWindowFactory : IOpticalDetectWindowFactory
                           ?? WindowHelper.GetMainWindow()
                           ?? throw new InvalidOperationException("主窗口未初始化");
         // This returns null when the dialog closes without a result.
-        var metrics = await w.ShowDialog<ImageMetrics?>(actualOwner);
-        return metrics;
+        return await w.ShowDialog<ImageMetrics?>(actualOwner);
     }
 }
